@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Survival.Components
+{
+    public class DropContainerComponent : MonoBehaviour
+    {
+        public string Uid;
+    }
+}

@@ -1,0 +1,8 @@
+namespace Survival.Windows
+{
+    public enum ScreenState
+    {
+        NOTHING,
+        WINDOW
+    }
+}

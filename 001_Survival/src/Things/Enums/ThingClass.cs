@@ -1,0 +1,10 @@
+namespace Things.Enums
+{
+    public enum ThingClass
+    {
+        Resource,
+        Tool,
+        Consumable,
+        Food
+    }
+}

@@ -1,0 +1,9 @@
+namespace Things.Enums
+{
+    public enum ThingUse
+    {
+        None,
+        PickAxe,
+        Spear
+    }
+}
