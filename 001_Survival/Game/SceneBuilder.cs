@@ -2,6 +2,10 @@ using System;
 using Acme.Gui;
 using DefaultNamespace.Survival.Islands.View.Windows.View;
 using Installers;
+using Markers;
+using Other;
+using Survival.Drawers;
+using Survival.Utils;
 using Survival.Views;
 using UnityEngine;
 using Zenject;
@@ -15,26 +19,43 @@ namespace Game
     {
         public static SceneContext Build()
         {
-            GameObject player = Object("Player", null, typeof(Movement));
+            GameObject player = Make("Player", null, true, typeof(Movement));
             player.tag = "Player";
-            Object("Camera", player, typeof(Camera)).tag = "MainCamera";
+            GameObject camera = Make("Camera", player, true, typeof(Camera), typeof(ArmsDrawer));
+            camera.tag = "MainCamera";
+            camera.transform.localPosition = new Vector3(0, 1, 0);
 
-            GameObject hud = Object("HUD", null, typeof(UIHudController));
-            Object("Interface", hud, typeof(UIHudInterface));
-            Window("Alert", hud, typeof(NoBoatWindow));
+            GameObject hud = Make("HUD", null, true, typeof(UIHudController));
+            Make("Interface", hud, true, typeof(UIHudInterface));
+            Make("Markers", hud, true, typeof(MarkersView));
+            Make("Alert", hud, false, typeof(NoBoatWindow));
 
-            GameObject context = Object("Context", null, typeof(SurvivalInstaller));
+            foreach (string res in new[] { "ResTree", "ResStone", "ResCopper" })
+            {
+                Resource(EngineHost.CreatePrefab(res), "ResOnIsland");
+            }
+
+            GameObject context = Make("Context", null, true, typeof(SurvivalInstaller));
             return context.AddComponent<SceneContext>();
         }
 
-        private static GameObject Object(string name, GameObject parent, params Type[] components) => Make(name, parent, true, components);
+        /// <summary>
+        /// A gatherable object: a collider on the layer, an exhausted look, a shake and sparks.
+        /// </summary>
+        private static void Resource(GameObject res, string layer)
+        {
+            res.layer = LayerMask.NameToLayer(layer);
+            res.AddComponent<SphereCollider>().center = new Vector3(0, 1, 0);
+            res.AddComponent<ResChangerView>();
+            res.AddComponent<ResAnimator>();
+            res.transform.Find("_exhausted").gameObject.SetActive(false);
+            Make("Spark", res, true, typeof(Spark));
+        }
 
         /// <summary>
         /// Windows wait inactive under the HUD until they are opened.
         /// </summary>
-        private static GameObject Window(string name, GameObject parent, params Type[] components) => Make(name, parent, false, components);
-
-        private static GameObject Make(string name, GameObject parent, bool active, Type[] components)
+        private static GameObject Make(string name, GameObject parent, bool active, params Type[] components)
         {
             var go = new GameObject(name);
             go.transform.SetParent(parent?.transform, false);

@@ -118,7 +118,8 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Positions are kept relative to the parent; rotation and scale do not pass on to children.
+    /// Positions and angles are kept relative to the parent (angles add up, which is exact for turns about one
+    /// axis); scale does not pass on to children.
     /// </summary>
     public class Transform : Component
     {
@@ -126,7 +127,7 @@ namespace UnityEngine
         private Transform _parent;
 
         public Vector3 localPosition { get; set; }
-        public Vector3 eulerAngles { get; set; }
+        public Vector3 localEulerAngles { get; set; }
         public Vector3 localScale { get; set; } = new Vector3(1, 1, 1);
         public int childCount => children.Count;
 
@@ -134,6 +135,12 @@ namespace UnityEngine
         {
             get => _parent == null ? localPosition : _parent.position + localPosition;
             set => localPosition = _parent == null ? value : value - _parent.position;
+        }
+
+        public Vector3 eulerAngles
+        {
+            get => _parent == null ? localEulerAngles : _parent.eulerAngles + localEulerAngles;
+            set => localEulerAngles = _parent == null ? value : value - _parent.eulerAngles;
         }
 
         public Transform parent
@@ -145,12 +152,14 @@ namespace UnityEngine
         public void SetParent(Transform value, bool worldPositionStays = true)
         {
             Vector3 world = position;
+            Vector3 angles = eulerAngles;
             _parent?.children.Remove(this);
             _parent = value;
             _parent?.children.Add(this);
             if (worldPositionStays)
             {
                 position = world;
+                eulerAngles = angles;
             }
 
             EngineHost.Awaken(gameObject);

@@ -29,6 +29,8 @@ namespace Zenject
 
         public T Resolve<T>() => (T)Resolve(typeof(T), null);
 
+        public T ResolveId<T>(object id) => (T)Resolve(typeof(T), id);
+
         /// <summary>
         /// A new object of T with its constructor arguments taken from extraArgs by type, else resolved.
         /// </summary>

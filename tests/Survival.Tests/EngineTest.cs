@@ -1,7 +1,9 @@
 using System;
 using System.IO;
+using Game;
 using UnityEngine;
 using Xunit;
+using Zenject;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -18,11 +20,38 @@ namespace Survival.Tests
             EngineHost.PersistentDataPath = Path.Combine(Path.GetTempPath(), "survival-tests", Guid.NewGuid().ToString());
         }
 
+        /// <summary>
+        /// The game scene as the host builds it, after its first frame.
+        /// </summary>
+        protected static DiContainer StartScene()
+        {
+            DiContainer container = SceneBuilder.Build().Container;
+            EngineHost.Step();
+            return container;
+        }
+
         protected static T Add<T>(GameObject parent, string name) where T : Component
         {
             var go = new GameObject(name);
             go.transform.SetParent(parent?.transform, false);
             return go.AddComponent<T>();
+        }
+
+        protected static string Logged(Action act)
+        {
+            TextWriter console = Console.Out;
+            var log = new StringWriter();
+            Console.SetOut(log);
+            try
+            {
+                act();
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+
+            return log.ToString();
         }
     }
 }

@@ -17,21 +17,11 @@ namespace Survival.Tests
         [Fact]
         public void TypedInputStartsTheGameAndRunsFrames()
         {
-            TextWriter console = Console.Out;
-            var output = new StringWriter();
-            Console.SetOut(output);
             Console.SetIn(new StringReader("wait 2\n\ntap Nowhere\n"));
-            try
-            {
-                Program.Main();
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
+            string output = Logged(Program.Main);
 
             Assert.Contains("> wait 2" + Environment.NewLine + "> tap Nowhere" + Environment.NewLine
-                + "Error: Nothing is shown at Nowhere", output.ToString());
+                + "Error: Nothing is shown at Nowhere", output);
             Assert.Equal(2.3f, Time.time, 3);
             var windows = UnityEngine.Object.FindObjectOfType<SceneContext>().Container.Resolve<WindowsController>();
             Assert.Equal(1, windows.OpenWindows());
@@ -40,8 +30,7 @@ namespace Survival.Tests
         [Fact]
         public void AlertShowsItsTextUpperCaseAndOkCloseOrBackgroundGoBack()
         {
-            DiContainer container = SceneBuilder.Build().Container;
-            EngineHost.Step();
+            DiContainer container = StartScene();
             var windows = container.Resolve<WindowsController>();
             OpenSignal<AlertAttentionPopupManager, string> alert = windows.Window<AlertAttentionPopupManager, string>();
 

@@ -3,7 +3,6 @@ using Acme.Gui.Signals;
 using Construct.Components;
 using Survival.Components;
 using Survival.Helpers;
-using Survival.Radio;
 using Survival.Signals;
 using Survival.Windows;
 using UnityEngine;

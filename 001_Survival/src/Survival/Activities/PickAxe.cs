@@ -4,7 +4,6 @@ using Containers.Models;
 using Other;
 using Setting.Models;
 using Statistics;
-using Statistics.Models;
 using Statistics.Signals;
 using Survival.Interfaces;
 using Survival.Islands.ResOnIsland;
@@ -107,7 +106,7 @@ namespace Survival.Activities
 
         public void Use()
         {
-            _arms.Use(_selected.Thing.Use);
+            _arms.Use(_selected.Thing.Use, null);
         }
 
         public bool Check()

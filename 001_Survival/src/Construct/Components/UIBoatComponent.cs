@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Construct.Components
+{
+    public class UIBoatComponent : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using Containers.Models;
+
+namespace Containers
+{
+    public interface IStorage
+    {
+        Cell[] Cells { get; }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace DamageSystem
+{
+    public class HitPoints : MonoBehaviour
+    {
+        public float Value;
+    }
+}

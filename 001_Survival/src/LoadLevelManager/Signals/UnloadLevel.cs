@@ -1,0 +1,8 @@
+using Zenject;
+
+namespace LoadLevelManager.Signals
+{
+    public class UnloadLevel : Signal<UnloadLevel>
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Setting.Models
+{
+    public class GameSettings
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Survival.Helpers
+{
+    public class Caster
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Survival.Signals
+{
+    public enum EventMessageType
+    {
+        Alert
+    }
+}

@@ -1,0 +1,114 @@
+using Containers.Controllers;
+using Containers.Models;
+using DamageSystem;
+using Statistics;
+using Survival.Drawers;
+using Survival.Signals;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using Zenject;
+
+namespace Survival.Tests
+{
+    public class HandsTests : EngineTest
+    {
+        private readonly DiContainer _container;
+
+        public HandsTests()
+        {
+            _container = StartScene();
+        }
+
+        private static string ActivityIcon => EngineHost.Find("HUD/Interface/_activity").GetComponent<Image>().sprite.name;
+
+        private static HitPoints Enemy(float distance)
+        {
+            var enemy = new GameObject("Wolf") { tag = "Enemy", layer = LayerMask.NameToLayer("Enemy") };
+            enemy.transform.position = new Vector3(0, 0, distance);
+            enemy.AddComponent<SphereCollider>().center = new Vector3(0, 1, 0);
+            HitPoints hitPoints = enemy.AddComponent<HitPoints>();
+            hitPoints.Value = 100;
+            return hitPoints;
+        }
+
+        private void Take(string item)
+        {
+            _container.Resolve<AddItem>().Fire(item, 1);
+            EngineHost.Step();
+        }
+
+        [Fact]
+        public void WithNothingInHandUseDoesNothing()
+        {
+            HitPoints wolf = Enemy(1.5f);
+
+            string log = Logged(() => EngineHost.Tap("HUD/Interface/_use"));
+
+            Assert.Equal("icon-empty", ActivityIcon);
+            Assert.Contains("Does nothing", log);
+            Assert.Equal(100, wolf.Value);
+            Assert.False(Object.FindObjectOfType<ArmsDrawer>().IsDrawing);
+        }
+
+        [Fact]
+        public void APickaxeSwingsOncePerAttackTimeAndWearsOnAnEnemy()
+        {
+            HitPoints wolf = Enemy(2.2f);
+            Take("PickAxe");
+            Cell hand = _container.Resolve<StackContainer>().Selected();
+
+            Assert.Equal("function_icon_04", ActivityIcon);
+            Assert.True(EngineHost.Find("Player/Camera/PickAxe").activeSelf);
+            string log = Logged(() =>
+            {
+                EngineHost.Tap("HUD/Interface/_use");
+                EngineHost.Tap("HUD/Interface/_use");
+            });
+
+            Assert.InRange(wolf.Value, 85, 90);
+            Assert.Equal(2, hand.Durability);
+            Assert.Equal(new[] { "Sound pickaxe_swing", "Sound pickaxe_hit" }, Lines(log, "Sound"));
+            EngineHost.Wait(1);
+            EngineHost.Tap("HUD/Interface/_use");
+            EngineHost.Tap("HUD/Interface/_use");
+            EngineHost.Wait(1);
+            EngineHost.Tap("HUD/Interface/_use");
+            Assert.InRange(wolf.Value, 55, 70);
+            Assert.Null(hand.Thing);
+        }
+
+        [Fact]
+        public void TheSpearHitsEnemiesAndCountsOnlyANewSelection()
+        {
+            HitPoints wolf = Enemy(3.5f);
+            Take("Spear");
+            EngineHost.Wait(1);
+
+            EngineHost.Tap("HUD/Interface/_use");
+
+            Assert.InRange(wolf.Value, 70, 80);
+            Assert.Equal(1, _container.Resolve<StatisticsManager>().Get("player.get.spear"));
+            Assert.Equal(4, _container.Resolve<StackContainer>().Selected().Durability);
+        }
+
+        [Fact]
+        public void SwimmingWinsOverTheToolInHand()
+        {
+            HitPoints wolf = Enemy(2);
+            Take("PickAxe");
+
+            _container.Resolve<Swimming>().Fire(true);
+            EngineHost.Step();
+            EngineHost.Tap("HUD/Interface/_use");
+
+            Assert.Equal(100, wolf.Value);
+            _container.Resolve<Swimming>().Fire(false);
+            EngineHost.Step();
+            Assert.Equal("function_icon_04", ActivityIcon);
+        }
+
+        private static string[] Lines(string log, string start) =>
+            System.Array.FindAll(log.Split(System.Environment.NewLine), l => l.StartsWith(start));
+    }
+}

@@ -1,0 +1,109 @@
+using System.Linq;
+using Containers;
+using Survival.Islands.Data;
+using Survival.Islands.ResOnIsland;
+using Survival.Views;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using Zenject;
+
+namespace Survival.Tests
+{
+    public class ResourceTests : EngineTest
+    {
+        private readonly DiContainer _container;
+        private readonly SpawingResOnIslandManager _spawner;
+        private readonly IslandModel _island = new IslandModel { Index = new Index { Archipelago = 1, Island = 1 } };
+
+        public ResourceTests()
+        {
+            _container = StartScene();
+            _spawner = _container.Resolve<SpawingResOnIslandManager>();
+        }
+
+        private static EnvironmentModel Places(params Vector3[] places)
+        {
+            EnvironmentModel model = Add<EnvironmentModel>(null, "Island");
+            EngineHost.Set(model, "_places", places.Select(p =>
+            {
+                Transform place = new GameObject("Place").transform;
+                place.SetParent(model.transform);
+                place.position = p;
+                return place;
+            }).ToArray());
+            return model;
+        }
+
+        private static GameObject Spawned(string prefab) => Object.FindObjectsOfType<ResChangerView>().Single(r => r.name == prefab + "(Clone)").gameObject;
+
+        private static int Markers => EngineHost.Find("HUD/Markers").transform.childCount;
+
+        private static void Hit(GameObject res)
+        {
+            EngineHost.Tap("HUD/Markers/" + res.GetInstanceID());
+            EngineHost.Wait(6);
+        }
+
+        private int Gathered() => _container.ResolveId<IStorage>("belt").Cells.Sum(c => c.Quantity);
+
+        [Fact]
+        public void ResourcesAreWalkedToGatheredUsedUpAndKeptAcrossVisits()
+        {
+            Vector3[] places = { new Vector3(0, 0, 10), new Vector3(8, 0, 0) };
+            _spawner.Create(_island, Places(places));
+            GameObject tree = Spawned("ResTree");
+            Vector3 treePlace = tree.transform.position;
+
+            Assert.Equal(2, Markers);
+            Hit(tree);
+            Assert.InRange((tree.transform.position - Object.FindObjectOfType<Movement>().transform.position).magnitude, 1.3f, 1.7f);
+            Assert.Equal(0, Gathered());
+            Hit(tree);
+            Assert.InRange(Gathered(), 1, 2);
+            Hit(tree);
+            Hit(tree);
+            Assert.Equal(1, Markers);
+            Assert.True(EngineHost.Find(tree.name + "/_exhausted").activeSelf);
+
+            GameObject stone = Spawned("ResStone");
+            _spawner.Destroy();
+            Object.Destroy(Object.FindObjectOfType<EnvironmentModel>().gameObject);
+            Assert.Equal(0, Markers);
+            Assert.True(stone == null);
+            _spawner.Create(_island, Places(places));
+            Assert.Equal(treePlace, Spawned("ResTree").transform.position);
+            Assert.Equal(1, Markers);
+            Assert.True(EngineHost.Find(Spawned("ResTree").name + "/_exhausted").activeSelf);
+        }
+
+        [Fact]
+        public void AToolResourceNeedsTheToolInHandAndSceneObjectsNearbyBecomeGatherable()
+        {
+            _spawner.Create(_island, Places(new Vector3(0, 0, 12), new Vector3(0, 0, 6)));
+            GameObject near = Bush(new Vector3(20, 0, 0));
+            GameObject far = Bush(new Vector3(50, 0, 0));
+            GameObject covered = Bush(Spawned("ResStone").transform.position + new Vector3(1, 0, 0));
+
+            _spawner.CreateResFromObjectsOnScene(Vector3.zero);
+            Hit(Spawned("ResStone"));
+
+            Assert.Equal("Take a pickaxe in hand", EngineHost.Find("HUD/Interface/_message").GetComponent<Text>().text);
+            Assert.Equal(0, Gathered());
+            Assert.True(covered == null);
+            Assert.Equal(3, Markers);
+            Assert.Throws<System.ArgumentException>(() => EngineHost.Find("HUD/Markers/" + far.GetInstanceID()));
+            Hit(near);
+            Assert.InRange(Gathered(), 1, 2);
+        }
+
+        private static GameObject Bush(Vector3 position)
+        {
+            var bush = new GameObject("Bush") { layer = LayerMask.NameToLayer("ResOnIslandExisting") };
+            bush.transform.position = position;
+            bush.AddComponent<SphereCollider>();
+            bush.AddComponent<ResOnIslandComponentMarker>().Type = ResType.Bush;
+            return bush;
+        }
+    }
+}
