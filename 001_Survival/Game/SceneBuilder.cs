@@ -1,13 +1,26 @@
 using System;
+using System.Linq;
 using Acme.Gui;
+using DamageSystem;
+using DefaultNamespace.Survival.Islands.View;
 using DefaultNamespace.Survival.Islands.View.Windows.View;
 using Installers;
 using Markers;
 using Other;
+using Survival.Components;
 using Survival.Drawers;
+using Survival.GlobalMap;
+using Survival.GlobalMap.MapView.MapGenerator;
+using Survival.GlobalMap.MapView.MapWindowInterface;
+using Survival.GlobalMap.MapView.MapWindowView;
+using Survival.GlobalMap.MapView.Other;
+using Survival.GlobalMap.MapView.PopWindows.DefaultNamespace.Survival.Islands.View.Windows.View;
+using Survival.Islands.Data;
+using Survival.Islands.ResOnIsland;
 using Survival.Utils;
 using Survival.Views;
 using UnityEngine;
+using UnityEngine.UI;
 using Zenject;
 
 namespace Game
@@ -19,6 +32,21 @@ namespace Game
     {
         public static SceneContext Build()
         {
+            foreach (string res in new[] { "ResTree", "ResStone", "ResCopper" })
+            {
+                Resource(EngineHost.CreatePrefab(res), "ResOnIsland");
+            }
+
+            foreach (string island in new[] { "IslandSandbank", "IslandContainer", "IslandLightHouse" })
+            {
+                Island(EngineHost.CreatePrefab(island));
+            }
+
+            foreach (string container in new[] { "DublonStatic", "Crate", "Barrel" })
+            {
+                EngineHost.CreatePrefab(container).AddComponent<DropContainerComponent>().Uid = container;
+            }
+
             GameObject player = Make("Player", null, true, typeof(Movement));
             player.tag = "Player";
             GameObject camera = Make("Camera", player, true, typeof(Camera), typeof(ArmsDrawer));
@@ -29,14 +57,93 @@ namespace Game
             Make("Interface", hud, true, typeof(UIHudInterface));
             Make("Markers", hud, true, typeof(MarkersView));
             Make("Alert", hud, false, typeof(NoBoatWindow));
+            Make("Map", hud, false, typeof(MapWindowInterfaceView));
+            GameObject anchor = Make("Anchor", hud, false, typeof(AnchorSwimWindow));
+            Nest(anchor, "_time", "_timeObjects");
+            Nest(anchor, "_food", "_costsObject");
+            Nest(anchor, "_water", "_costsObject");
+            Make("Requirements", hud, false, typeof(IslandConditionsView));
+            GameObject swimTo = Make("SwimTo", hud, false, typeof(SwimToIslandWindow));
+            EngineHost.Set(swimTo.GetComponent<SwimToIslandWindow>(), "_trophies",
+                Enumerable.Range(0, 4).Select(i => Make("Trophy" + i, swimTo, true, typeof(Image)).GetComponent<Image>()).ToArray());
+            Make("Label", swimTo.transform.Find("_wait").gameObject, true, typeof(Text)).GetComponent<Text>().text = "Wait, or pay 3 coins";
+            Make("Swim", hud, false, typeof(SwimIslandWindow));
+            var shading = Make("Shading", hud, false, typeof(Animator), typeof(Image), typeof(Shading)).GetComponent<Shading>();
+            EngineHost.Set(shading, "_timeToCreateBoat", 0.5f);
+            EngineHost.Set(shading, "_timeToEnd", 1f);
 
-            foreach (string res in new[] { "ResTree", "ResStone", "ResCopper" })
-            {
-                Resource(EngineHost.CreatePrefab(res), "ResOnIsland");
-            }
+            Make("Boat", null, false, typeof(Boat)).GetComponent<Boat>().Speed = 5;
+            Make("Radar", null, true, typeof(UIStationComponent)).GetComponent<UIStationComponent>().Station = "Radar";
+            WorldMap(Resources.Load<GlobalMapData>("GlobalMap"));
 
             GameObject context = Make("Context", null, true, typeof(SurvivalInstaller));
             return context.AddComponent<SceneContext>();
+        }
+
+        /// <summary>
+        /// The map view: its camera, a cloud per region, and an icon per island and anchor where the data puts them.
+        /// </summary>
+        private static void WorldMap(GlobalMapData map)
+        {
+            GameObject world = Make("WorldMap", null, false, typeof(MapWindowView), typeof(MapIslandGenerator));
+            var view = world.GetComponent<MapWindowView>();
+            world.transform.Find("_camera").position = new Vector3(0, 0, -10);
+            GameObject clouds = world.transform.Find("_clouds").gameObject;
+            EngineHost.Set(clouds.GetComponent<CloudsOnMapView>(), "_regions", map.Regions.Select(r =>
+            {
+                GameObject region = Make("Region" + r.Uid, clouds, true, typeof(MapCloud));
+                region.GetComponent<MapCloud>().RegiounUid = r.Uid;
+                Make("Cloud", region, true, typeof(SpriteRenderer), typeof(ClickableCloud));
+                Make("Name", region, true, typeof(MeshRenderer));
+                Make("Hint", region, true, typeof(MeshRenderer));
+                return region.GetComponent<MapCloud>();
+            }).ToArray());
+            EngineHost.Set(view, "_islands", map.Islands.Select(i => Icon(world, "Island" + i.Index.GetUid(), i.MapPosition)).ToArray());
+            EngineHost.Set(view, "_anchors", map.Anchors.Select((a, i) => Icon(world, "Anchor" + i, a.MapPosition)).ToArray());
+            Transform firstLocation = Make("FirstLocation", world, true).transform;
+            firstLocation.localPosition = new Vector3(10, 5, 0);
+            world.GetComponent<MapIslandGenerator>().FirstLocationCameraPostion = firstLocation;
+        }
+
+        private static ClickableCloud Icon(GameObject map, string name, Vector3 position)
+        {
+            GameObject icon = Make(name, map, true, typeof(SpriteRenderer), typeof(ClickableCloud));
+            icon.transform.localPosition = position;
+            return icon.GetComponent<ClickableCloud>();
+        }
+
+        /// <summary>
+        /// An island: where the player lands, its billboard, places for resources, an enemy and a bush.
+        /// </summary>
+        private static void Island(GameObject island)
+        {
+            var view = island.AddComponent<IslandGameObject>();
+            view.PlayerPoint = Make("PlayerPoint", island, true).transform;
+            view.PlayerPoint.localPosition = new Vector3(0, 0, -8);
+            view.Island = Make("Model", island, true);
+            view.Image = Make("Image", island, false, typeof(MeshRenderer));
+            var environment = Make("Environment", island, true, typeof(EnvironmentModel)).GetComponent<EnvironmentModel>();
+            EngineHost.Set(environment, "_places", new[] { new Vector3(-4, 0, 0), new Vector3(4, 0, 0), new Vector3(0, 0, 4) }.Select(p =>
+            {
+                Transform place = Make("Place", environment.gameObject, true).transform;
+                place.localPosition = p;
+                return place;
+            }).ToArray());
+            GameObject wolf = Make("Wolf", island, true, typeof(SphereCollider), typeof(HitPoints));
+            wolf.tag = "Enemy";
+            wolf.layer = LayerMask.NameToLayer("Enemy");
+            wolf.transform.localPosition = new Vector3(6, 0, 6);
+            wolf.GetComponent<SphereCollider>().center = new Vector3(0, 1, 0);
+            wolf.GetComponent<HitPoints>().Value = 30;
+            GameObject bush = Make("Bush", island, true, typeof(SphereCollider), typeof(ResOnIslandComponentMarker));
+            bush.layer = LayerMask.NameToLayer("ResOnIslandExisting");
+            bush.transform.localPosition = new Vector3(-6, 0, 6);
+            bush.GetComponent<ResOnIslandComponentMarker>().Type = ResType.Bush;
+        }
+
+        private static void Nest(GameObject window, string child, string parent)
+        {
+            window.transform.Find(child).SetParent(window.transform.Find(parent), false);
         }
 
         /// <summary>

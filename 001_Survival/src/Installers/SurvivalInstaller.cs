@@ -1,3 +1,4 @@
+using Acme.Analytics;
 using Acme.Cloud.DataService;
 using Acme.Cloud.DataService.Interfaces;
 using Acme.Gui;
@@ -8,16 +9,30 @@ using Acme.Utils;
 using Containers;
 using Containers.Controllers;
 using DamageSystem;
+using DefaultNamespace;
+using DefaultNamespace.Survival.Ai.Enemy;
+using DefaultNamespace.Survival.Islands;
+using DefaultNamespace.Survival.Islands.View;
+using DefaultNamespace.Survival.Islands.View.Windows.Managers;
 using DefaultNamespace.Survival.Islands.View.Windows.View;
+using Dublons.Signals;
+using IslandCheckConditions;
 using LoadLevelManager.Signals;
 using Markers.Signals;
 using Other;
+using Quests;
 using Setting.Models;
 using Statistics;
 using Statistics.Signals;
 using Survival.Activities;
 using Survival.Controllers;
 using Survival.Drawers;
+using Survival.GlobalMap;
+using Survival.GlobalMap.MapView.MapGenerator;
+using Survival.GlobalMap.MapView.MapWindowInterface;
+using Survival.GlobalMap.MapView.MapWindowView;
+using Survival.GlobalMap.MapView.PopWindows;
+using Survival.GlobalMap.MapView.PopWindows.DefaultNamespace.Survival.Islands.View.Windows.View;
 using Survival.Helpers;
 using Survival.Islands.ResOnIsland;
 using Survival.Signals;
@@ -28,6 +43,7 @@ using Survival.Windows.Panels;
 using Things.Models;
 using UnityEngine;
 using Zenject;
+using Boat = DefaultNamespace.Survival.Islands.View.Boat;
 using BoatActivity = Survival.Activities.Boat;
 using Swimming = Survival.Signals.Swimming;
 
@@ -51,11 +67,18 @@ namespace Installers
             Container.DeclareSignal<AutoMove>();
             Container.DeclareSignal<UnloadLevel>();
             Container.DeclareSignal<SpawingResOnIslandManager.PickaxeHit>();
+            Container.DeclareSignal<OpenStation>();
+            Container.DeclareSignal<PlayerOnIsland>();
+            Container.DeclareSignal<DublonSubtract>();
 
             Container.BindInstance(Resources.Load<Items>("Items"));
             Container.BindInstance(Resources.Load<ArmsData>("ArmsData"));
             Container.BindInstance(Resources.Load<ResOnIslandData>("ResOnIsland"));
             Container.BindInstance(Resources.Load<ResOnIslandPrefabs>("ResOnIslandPrefabs"));
+            Container.BindInstance(Resources.Load<IslandPrefabs>("Islands"));
+            Container.BindInstance(Resources.Load<GlobalMapData>("GlobalMap"));
+            Container.BindInstance(Resources.Load<IslandRequired>("IslandRequired"));
+            Container.BindInstance(Resources.Load<DropContainers>("DropContainers"));
             Container.BindInstance(new GameSettings());
             Container.BindInstance(new BoatActivity.Settings());
 
@@ -63,6 +86,15 @@ namespace Installers
             Container.Bind<NoBoatWindow>().FromComponentInHierarchy();
             Container.Bind<Movement>().FromComponentInHierarchy();
             Container.Bind<ArmsDrawer>().FromComponentInHierarchy();
+            Container.Bind<MapWindowInterfaceView>().FromComponentInHierarchy();
+            Container.Bind<MapWindowView>().FromComponentInHierarchy();
+            Container.Bind<MapIslandGenerator>().FromComponentInHierarchy();
+            Container.Bind<AnchorSwimWindow>().FromComponentInHierarchy();
+            Container.Bind<IslandConditionsView>().FromComponentInHierarchy();
+            Container.Bind<SwimToIslandWindow>().FromComponentInHierarchy();
+            Container.Bind<SwimIslandWindow>().FromComponentInHierarchy();
+            Container.Bind<Shading>().FromComponentInHierarchy();
+            Container.Bind<Boat>().FromComponentInHierarchy();
 
             Container.Bind<IStorage>().WithId("belt").FromInstance(new Storage(5));
             Container.Bind<IStorage>().WithId("backpack").FromInstance(new Storage(20));
@@ -76,11 +108,24 @@ namespace Installers
             Container.BindInterfacesAndSelfTo<GameTimer>().AsSingle();
             Container.BindInterfacesAndSelfTo<MovementController>().AsSingle();
             Container.Bind<SpawingResOnIslandManager>().AsSingle();
+            Container.Bind<PlayerManager>().AsSingle().NonLazy();
+            Container.Bind<TutorialManager>().AsSingle();
+            Container.Bind<DublonSignals>().AsSingle();
+            Container.Bind<AdvertiseShow>().AsSingle();
+            Container.Bind<AnalyticsManager>().AsSingle();
+            Container.Bind<EnemyFabric>().AsSingle();
+            Container.Bind<GlobalMapManager>().AsSingle();
 
             Container.Bind<WindowsController>().AsSingle();
             Container.BindInterfacesAndSelfTo<HudControlsManager>().AsSingle();
             Container.Bind<AlertAttentionPopupManager>().AsSingle();
             Container.Bind<BoatActivity.Transitions>().AsSingle();
+            Container.Bind<MapWindowInterfaceManager>().AsSingle();
+            Container.Bind<MapWindowInterfaceManager.Transitions>().AsSingle();
+            Container.Bind<MapWindowManager>().AsSingle();
+            Container.Bind<AnchorSwimManager>().AsSingle();
+            Container.Bind<RequestManager>().AsSingle();
+            Container.Bind<SwimToIslandWindowManager>().AsSingle();
 
             Container.BindInterfacesAndSelfTo<Arms>().AsSingle();
             Container.BindInterfacesAndSelfTo<BoatActivity>().AsSingle();

@@ -30,6 +30,11 @@ namespace Containers.Controllers
             return _belt.Cells[_selected];
         }
 
+        public int Count(string uid)
+        {
+            return _belt.Cells.Concat(_backpack.Cells).Where(c => c.Thing != null && c.Thing.Uid.Uid == uid).Sum(c => c.Quantity);
+        }
+
         private void OnAddItem(string uid, int quantity)
         {
             Item item = _items.Get(uid);

@@ -2,7 +2,9 @@ using System.Collections.Generic;
 using Acme.Gui;
 using Acme.Gui.Abstractions;
 using Acme.Gui.Controllers;
+using Acme.Gui.Signals;
 using Acme.Localization.Controllers;
+using Survival.GlobalMap.MapView.MapWindowInterface;
 using Survival.Signals;
 using Zenject;
 
@@ -10,7 +12,7 @@ namespace Survival.Windows.Panels
 {
     /// <summary>
     /// The HUD, opened at the start as the bottom window. Each frame it offers the actual activity with the
-    /// highest priority, which the use button acts with.
+    /// highest priority, which the use button acts with; the map button opens the world map.
     /// </summary>
     public class HudControlsManager : AbstractWindowManager, IInitializable, ITickable
     {
@@ -18,6 +20,7 @@ namespace Survival.Windows.Panels
         private readonly WindowsController _windows;
         private readonly List<IActivity> _activities;
         private readonly LocalizationManager _localization;
+        private readonly OpenSignal<MapWindowInterfaceManager, object> _map;
         private IActivity _actual;
 
         public HudControlsManager(UIHudInterface view, WindowsController windows, List<IActivity> activities,
@@ -27,6 +30,7 @@ namespace Survival.Windows.Panels
             _windows = windows;
             _activities = activities;
             _localization = localization;
+            _map = windows.Window<MapWindowInterfaceManager, object>();
             eventMessage.Listen(OnMessage);
         }
 
@@ -37,7 +41,7 @@ namespace Survival.Windows.Panels
 
         public override void Listen()
         {
-            _view.Listen(null, OnUse);
+            _view.Listen(() => _map.Fire(null), OnUse);
         }
 
         public void Tick()
@@ -60,6 +64,14 @@ namespace Survival.Windows.Panels
             _actual = actual;
             _actual.Check();
             _view.SetActivity(_actual.Icon);
+        }
+
+        /// <summary>
+        /// Crafting is not part of this program: the player is told which station to craft.
+        /// </summary>
+        public void OnCrafting(string station)
+        {
+            _view.ShowMessage(_localization.Get("Crafting", station));
         }
 
         private void OnUse()

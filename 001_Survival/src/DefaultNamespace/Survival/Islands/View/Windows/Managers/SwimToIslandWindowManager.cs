@@ -75,7 +75,7 @@ namespace DefaultNamespace.Survival.Islands.View.Windows.Managers
 
             _view.SetTextDescription(txt);
             _view.SetIcon(_islands.GetPicture(islandModel.IslandType));
-            _view.SetTrophies(_islands.GetImages(GetTrophiesFromContainers(islandModel.Containers)));
+            _view.SetTrophies(_islands.GetItems(GetTrophiesFromContainers(islandModel.Containers).ToList()));
         }
 
         private void OnSwim()
