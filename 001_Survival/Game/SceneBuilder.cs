@@ -19,6 +19,9 @@ using Survival.Islands.Data;
 using Survival.Islands.ResOnIsland;
 using Survival.Utils;
 using Survival.Views;
+using Survival.Views.Panels;
+using Survival.Widgets;
+using Survival.Widgets.UI.Button;
 using UnityEngine;
 using UnityEngine.UI;
 using Zenject;
@@ -71,6 +74,22 @@ namespace Game
             var shading = Make("Shading", hud, false, typeof(Animator), typeof(Image), typeof(Shading)).GetComponent<Shading>();
             EngineHost.Set(shading, "_timeToCreateBoat", 0.5f);
             EngineHost.Set(shading, "_timeToEnd", 1f);
+
+            Make("Station", hud, false, typeof(UIStationWindow));
+            GameObject chest = Make("Chest", hud, false, typeof(UIChestPanel));
+            EngineHost.Set(chest.GetComponent<UIChestPanel>(), "_buttons", Enumerable.Range(0, 3).Select(i =>
+                Make("Unlock" + i, chest, true, typeof(CanvasGroup), typeof(UIVideoButton)).GetComponent<UIVideoButton>()).ToArray());
+            GameObject inventory = Make("Inventory", hud, false, typeof(UIInventoryPanel));
+            inventory.transform.Find("_belt").localPosition = new Vector3(0, -300, 0);
+            inventory.transform.Find("_backpack").localPosition = new Vector3(0, -500, 0);
+            foreach (string action in new[] { "_use", "_split", "_remove" })
+            {
+                GameObject button = inventory.transform.Find(action).gameObject;
+                button.AddComponent<Text>().text = action.Substring(1);
+                button.SetActive(false);
+            }
+
+            Make("DragItem", hud, false, typeof(UIDragItem));
 
             Make("Boat", null, false, typeof(Boat)).GetComponent<Boat>().Speed = 5;
             Make("Radar", null, true, typeof(UIStationComponent)).GetComponent<UIStationComponent>().Station = "Radar";

@@ -1,3 +1,4 @@
+using Containers;
 using Containers.Controllers;
 using Containers.Models;
 using DamageSystem;
@@ -88,8 +89,13 @@ namespace Survival.Tests
             EngineHost.Tap("HUD/Interface/_use");
 
             Assert.InRange(wolf.Value, 70, 80);
-            Assert.Equal(1, _container.Resolve<StatisticsManager>().Get("player.get.spear"));
             Assert.Equal(4, _container.Resolve<StackContainer>().Selected().Durability);
+            Assert.Equal(1, _container.Resolve<StatisticsManager>().Get("player.get.spear"));
+            Cell[] belt = _container.ResolveId<IStorage>("belt").Cells;
+            belt[3].Swap(belt[0]);
+            _container.Resolve<StackContainer>().Select(3);
+            EngineHost.Wait(1);
+            Assert.Equal(2, _container.Resolve<StatisticsManager>().Get("player.get.spear"));
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Acme.Gui.Controllers;
+using Acme.Gui.Signals;
 using Survival.Components;
 using Survival.GlobalMap;
 using Survival.Signals;
@@ -81,6 +82,7 @@ namespace Survival.Tests
 
             Assert.Equal("Radar", opened.Single().Station);
             Assert.False(IsShown("WorldMap"));
+            _container.Resolve<OnBack>().Fire();
             Object.Destroy(opened[0].gameObject);
             OpenMap();
             EngineHost.Tap("WorldMap/_clouds/Region3/Cloud");

@@ -37,7 +37,9 @@ using Survival.Helpers;
 using Survival.Islands.ResOnIsland;
 using Survival.Signals;
 using Survival.Views;
+using Survival.Views.Panels;
 using Survival.Weapon.Models;
+using Survival.Widgets;
 using Survival.Windows;
 using Survival.Windows.Panels;
 using Things.Models;
@@ -95,6 +97,10 @@ namespace Installers
             Container.Bind<SwimIslandWindow>().FromComponentInHierarchy();
             Container.Bind<Shading>().FromComponentInHierarchy();
             Container.Bind<Boat>().FromComponentInHierarchy();
+            Container.Bind<UIStationWindow>().FromComponentInHierarchy();
+            Container.Bind<UIChestPanel>().FromComponentInHierarchy();
+            Container.Bind<UIInventoryPanel>().FromComponentInHierarchy();
+            Container.Bind<UIDragItem>().FromComponentInHierarchy();
 
             Container.Bind<IStorage>().WithId("belt").FromInstance(new Storage(5));
             Container.Bind<IStorage>().WithId("backpack").FromInstance(new Storage(20));
@@ -115,6 +121,8 @@ namespace Installers
             Container.Bind<AnalyticsManager>().AsSingle();
             Container.Bind<EnemyFabric>().AsSingle();
             Container.Bind<GlobalMapManager>().AsSingle();
+            Container.Bind<SelectionManager>().AsSingle();
+            Container.Bind<StationManager>().AsSingle().NonLazy();
 
             Container.Bind<WindowsController>().AsSingle();
             Container.BindInterfacesAndSelfTo<HudControlsManager>().AsSingle();
@@ -126,6 +134,10 @@ namespace Installers
             Container.Bind<AnchorSwimManager>().AsSingle();
             Container.Bind<RequestManager>().AsSingle();
             Container.Bind<SwimToIslandWindowManager>().AsSingle();
+            Container.BindInterfacesAndSelfTo<StationWindowManager>().AsSingle();
+            Container.BindInterfacesAndSelfTo<ChestManager>().AsSingle();
+            Container.Bind<ChestManager.Transitions>().AsSingle();
+            Container.BindInterfacesAndSelfTo<InventoryManager>().AsSingle();
 
             Container.BindInterfacesAndSelfTo<Arms>().AsSingle();
             Container.BindInterfacesAndSelfTo<BoatActivity>().AsSingle();

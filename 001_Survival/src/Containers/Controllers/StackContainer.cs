@@ -30,6 +30,11 @@ namespace Containers.Controllers
             return _belt.Cells[_selected];
         }
 
+        public void Select(int index)
+        {
+            _selected = index;
+        }
+
         public int Count(string uid)
         {
             return _belt.Cells.Concat(_backpack.Cells).Where(c => c.Thing != null && c.Thing.Uid.Uid == uid).Sum(c => c.Quantity);

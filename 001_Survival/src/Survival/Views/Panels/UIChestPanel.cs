@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using Acme.Gui.Abstractions;
 using Acme.Helpers;
 using Survival.Widgets;
@@ -114,6 +115,32 @@ namespace Survival.Views.Panels
         public void Refresh()
         {
             _inventory.Refresh();
+        }
+
+        /// <summary>
+        /// Hides the unlock button of a cell; unless instant, it fades out first.
+        /// </summary>
+        public void Deactivate(int index, bool instant)
+        {
+            if (instant)
+            {
+                _buttons[index].gameObject.Deactivate();
+                return;
+            }
+
+            StartCoroutine(FadeOut(_buttons[index]));
+        }
+
+        private IEnumerator FadeOut(UIVideoButton button)
+        {
+            var group = button.GetComponent<CanvasGroup>();
+            while (group.alpha > 0)
+            {
+                group.alpha -= Time.deltaTime * 4;
+                yield return null;
+            }
+
+            button.gameObject.Deactivate();
         }
     }
 }

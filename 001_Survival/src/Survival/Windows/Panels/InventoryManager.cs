@@ -48,11 +48,15 @@ namespace Survival.Windows.Panels
 
         public void Listen()
         {
+            _selection.Listen(Refresh);
+            _selection.Register(_belt);
+            _selection.Register(_inventory);
+            _view.Listen(OnBelt, OnInventory, _selection.OnDrag);
         }
 
         public void Unlisten()
         {
-            _selection.Unlisten(_view.Refresh);
+            _selection.Unlisten(Refresh);
 
             _selection.Unregister(_belt, _inventory);
 
