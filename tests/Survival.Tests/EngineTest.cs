@@ -1,9 +1,7 @@
 using System;
 using System.IO;
-using Game;
 using UnityEngine;
 using Xunit;
-using Zenject;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -18,16 +16,6 @@ namespace Survival.Tests
         {
             EngineHost.Reset();
             EngineHost.PersistentDataPath = Path.Combine(Path.GetTempPath(), "survival-tests", Guid.NewGuid().ToString());
-        }
-
-        /// <summary>
-        /// The game scene as the host builds it, after its first frame.
-        /// </summary>
-        protected static DiContainer StartScene()
-        {
-            DiContainer container = SceneBuilder.Build().Container;
-            EngineHost.Step();
-            return container;
         }
 
         protected static T Add<T>(GameObject parent, string name) where T : Component

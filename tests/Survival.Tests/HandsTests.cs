@@ -8,18 +8,11 @@ using Survival.Signals;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using Zenject;
 
 namespace Survival.Tests
 {
-    public class HandsTests : EngineTest
+    public class HandsTests : SceneTest
     {
-        private readonly DiContainer _container;
-
-        public HandsTests()
-        {
-            _container = StartScene();
-        }
 
         private static string ActivityIcon => EngineHost.Find("HUD/Interface/_activity").GetComponent<Image>().sprite.name;
 
@@ -35,7 +28,7 @@ namespace Survival.Tests
 
         private void Take(string item)
         {
-            _container.Resolve<AddItem>().Fire(item, 1);
+            Container.Resolve<AddItem>().Fire(item, 1);
             EngineHost.Step();
         }
 
@@ -57,7 +50,7 @@ namespace Survival.Tests
         {
             HitPoints wolf = Enemy(2.2f);
             Take("PickAxe");
-            Cell hand = _container.Resolve<StackContainer>().Selected();
+            Cell hand = Container.Resolve<StackContainer>().Selected();
 
             Assert.Equal("function_icon_04", ActivityIcon);
             Assert.True(EngineHost.Find("Player/Camera/PickAxe").activeSelf);
@@ -89,13 +82,13 @@ namespace Survival.Tests
             EngineHost.Tap("HUD/Interface/_use");
 
             Assert.InRange(wolf.Value, 70, 80);
-            Assert.Equal(4, _container.Resolve<StackContainer>().Selected().Durability);
-            Assert.Equal(1, _container.Resolve<StatisticsManager>().Get("player.get.spear"));
-            Cell[] belt = _container.ResolveId<IStorage>("belt").Cells;
+            Assert.Equal(4, Container.Resolve<StackContainer>().Selected().Durability);
+            Assert.Equal(1, Container.Resolve<StatisticsManager>().Get("player.get.spear"));
+            Cell[] belt = Container.ResolveId<IStorage>("belt").Cells;
             belt[3].Swap(belt[0]);
-            _container.Resolve<StackContainer>().Select(3);
+            Container.Resolve<StackContainer>().Select(3);
             EngineHost.Wait(1);
-            Assert.Equal(2, _container.Resolve<StatisticsManager>().Get("player.get.spear"));
+            Assert.Equal(2, Container.Resolve<StatisticsManager>().Get("player.get.spear"));
         }
 
         [Fact]
@@ -104,12 +97,12 @@ namespace Survival.Tests
             HitPoints wolf = Enemy(2);
             Take("PickAxe");
 
-            _container.Resolve<Swimming>().Fire(true);
+            Container.Resolve<Swimming>().Fire(true);
             EngineHost.Step();
             EngineHost.Tap("HUD/Interface/_use");
 
             Assert.Equal(100, wolf.Value);
-            _container.Resolve<Swimming>().Fire(false);
+            Container.Resolve<Swimming>().Fire(false);
             EngineHost.Step();
             Assert.Equal("function_icon_04", ActivityIcon);
         }

@@ -6,41 +6,23 @@ using Survival.Components;
 using Survival.GlobalMap;
 using Survival.Signals;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
-using Zenject;
 
 namespace Survival.Tests
 {
-    public class MapTests : EngineTest
+    public class MapTests : SceneTest
     {
-        private readonly DiContainer _container;
         private readonly WindowsController _windows;
 
         public MapTests()
         {
-            _container = StartScene();
-            _windows = _container.Resolve<WindowsController>();
+            _windows = Container.Resolve<WindowsController>();
         }
 
         private static void OpenMap()
         {
             EngineHost.Tap("HUD/Interface/_map");
             EngineHost.Wait(1);
-        }
-
-        private static string Shown(string path) => EngineHost.Find(path).GetComponent<Text>().text;
-
-        private static bool IsShown(string path)
-        {
-            try
-            {
-                return EngineHost.Find(path) != null;
-            }
-            catch (System.ArgumentException)
-            {
-                return false;
-            }
         }
 
         [Fact]
@@ -61,7 +43,7 @@ namespace Survival.Tests
             Assert.Equal(1, _windows.OpenWindows());
             Assert.False(IsShown("WorldMap"));
 
-            _container.Resolve<GlobalMapManager>().SetCurrentAnchor(1);
+            Container.Resolve<GlobalMapManager>().SetCurrentAnchor(1);
             OpenMap();
             Assert.Equal(new Vector3(50, -60, -10), EngineHost.Find("WorldMap/_camera").transform.position);
         }
@@ -70,7 +52,7 @@ namespace Survival.Tests
         public void ACloudOpensTheRadarStationOrTellsToCraftOneButNotUnderAPopUp()
         {
             var opened = new List<UIStationComponent>();
-            _container.Resolve<OpenStation>().Listen(opened.Add);
+            Container.Resolve<OpenStation>().Listen(opened.Add);
             OpenMap();
 
             EngineHost.Tap("WorldMap/Anchor1");
@@ -82,7 +64,7 @@ namespace Survival.Tests
 
             Assert.Equal("Radar", opened.Single().Station);
             Assert.False(IsShown("WorldMap"));
-            _container.Resolve<OnBack>().Fire();
+            Container.Resolve<OnBack>().Fire();
             Object.Destroy(opened[0].gameObject);
             OpenMap();
             EngineHost.Tap("WorldMap/_clouds/Region3/Cloud");
@@ -105,7 +87,7 @@ namespace Survival.Tests
             Assert.False(IsShown("HUD/Anchor/_timeObjects"));
             EngineHost.Tap("HUD/Anchor/_close");
 
-            Assert.Equal("Reef", _container.Resolve<GlobalMapManager>().GetCurrentAnchor().Name);
+            Assert.Equal("Reef", Container.Resolve<GlobalMapManager>().GetCurrentAnchor().Name);
             Assert.Equal(2, _windows.OpenWindows());
         }
     }

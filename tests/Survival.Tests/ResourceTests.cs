@@ -6,20 +6,17 @@ using Survival.Views;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using Zenject;
 
 namespace Survival.Tests
 {
-    public class ResourceTests : EngineTest
+    public class ResourceTests : SceneTest
     {
-        private readonly DiContainer _container;
         private readonly SpawingResOnIslandManager _spawner;
         private readonly IslandModel _island = new IslandModel { Index = new Index { Archipelago = 1, Island = 1 } };
 
         public ResourceTests()
         {
-            _container = StartScene();
-            _spawner = _container.Resolve<SpawingResOnIslandManager>();
+            _spawner = Container.Resolve<SpawingResOnIslandManager>();
         }
 
         private static EnvironmentModel Places(params Vector3[] places)
@@ -45,7 +42,7 @@ namespace Survival.Tests
             EngineHost.Wait(6);
         }
 
-        private int Gathered() => _container.ResolveId<IStorage>("belt").Cells.Sum(c => c.Quantity);
+        private int Gathered() => Container.ResolveId<IStorage>("belt").Cells.Sum(c => c.Quantity);
 
         [Fact]
         public void ResourcesAreWalkedToGatheredUsedUpAndKeptAcrossVisits()

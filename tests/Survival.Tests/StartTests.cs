@@ -30,7 +30,8 @@ namespace Survival.Tests
         [Fact]
         public void AlertShowsItsTextUpperCaseAndOkCloseOrBackgroundGoBack()
         {
-            DiContainer container = StartScene();
+            DiContainer container = SceneBuilder.Build().Container;
+            EngineHost.Step();
             var windows = container.Resolve<WindowsController>();
             OpenSignal<AlertAttentionPopupManager, string> alert = windows.Window<AlertAttentionPopupManager, string>();
 

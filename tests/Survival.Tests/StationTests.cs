@@ -7,20 +7,12 @@ using DefaultNamespace;
 using Survival.Controllers;
 using Survival.Signals;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
-using Zenject;
 
 namespace Survival.Tests
 {
-    public class StationTests : EngineTest
+    public class StationTests : SceneTest
     {
-        private readonly DiContainer _container;
-
-        public StationTests()
-        {
-            _container = StartScene();
-        }
 
         private void OpenRadar()
         {
@@ -29,28 +21,16 @@ namespace Survival.Tests
             EngineHost.Step();
         }
 
-        private static string Shown(string path) => EngineHost.Find(path).GetComponent<Text>().text;
-
-        private static bool IsShown(string path) => Object.FindObjectsOfType<Transform>().Any(t => Path(t) == path);
-
-        private static string Path(Transform t) => t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
-
-        private int Coins
-        {
-            get => _container.Resolve<PlayerManager>().GetPlayerJson().Dublon;
-            set => _container.Resolve<PlayerManager>().GetPlayerJson().Dublon = value;
-        }
-
-        private string Unlocked => string.Concat(_container.Resolve<StationManager>().Current.Data.Select(d => d.Value));
+        private string Unlocked => string.Concat(Container.Resolve<StationManager>().Current.Data.Select(d => d.Value));
 
         [Fact]
         public void TheRadarCloudOpensTheStationWithItsChestAndTheInventory()
         {
             OpenRadar();
 
-            Assert.Equal(2, _container.Resolve<WindowsController>().OpenWindows());
+            Assert.Equal(2, Container.Resolve<WindowsController>().OpenWindows());
             Assert.Equal("Radar chest", Shown("HUD/Station/Chest/_headerLabel"));
-            Assert.Equal(8, _container.Resolve<StationManager>().Current.StorageInput.Cells.Length);
+            Assert.Equal(8, Container.Resolve<StationManager>().Current.StorageInput.Cells.Length);
             Assert.True(IsShown("HUD/Station/Inventory/_belt/Cell4"));
             Assert.True(IsShown("HUD/Station/Inventory/_backpack/Cell19"));
             EngineHost.Tap("HUD/Station/_close");
@@ -71,7 +51,7 @@ namespace Survival.Tests
             Assert.Equal(("100", 0), (Unlocked, Coins));
             Assert.False(IsShown("HUD/Station/Chest/Unlock0"));
 
-            var ads = _container.Resolve<AdvertiseShow>();
+            var ads = Container.Resolve<AdvertiseShow>();
             ads.SetForTest(true, Result.Failed, false);
             EngineHost.Step();
             EngineHost.Tap("HUD/Station/Chest/Unlock1");
@@ -95,9 +75,9 @@ namespace Survival.Tests
         [Fact]
         public void TheInventoryOffersUseSplitAndRemoveByTheSelectedItem()
         {
-            _container.Resolve<AddItem>().Fire("Coconut", 2);
-            _container.Resolve<AddItem>().Fire("Bandage", 1);
-            _container.Resolve<AddItem>().Fire("PickAxe", 1);
+            Container.Resolve<AddItem>().Fire("Coconut", 2);
+            Container.Resolve<AddItem>().Fire("Bandage", 1);
+            Container.Resolve<AddItem>().Fire("PickAxe", 1);
             OpenRadar();
 
             string[] Offered() => new[] { "use", "split", "remove" }.Where(a => IsShown("HUD/Station/Inventory/_" + a)).ToArray();
@@ -115,8 +95,8 @@ namespace Survival.Tests
         [Fact]
         public void ItemsMoveBetweenChestBackpackAndBeltByTapsAndDragsAndABeltCellIsTheHand()
         {
-            _container.Resolve<AddItem>().Fire("Wood", 3);
-            _container.Resolve<AddItem>().Fire("Spear", 1);
+            Container.Resolve<AddItem>().Fire("Wood", 3);
+            Container.Resolve<AddItem>().Fire("Spear", 1);
             OpenRadar();
 
             EngineHost.Tap("HUD/Station/Inventory/_belt/Cell0");
@@ -129,8 +109,8 @@ namespace Survival.Tests
             Assert.Equal("Spear x1", Shown("HUD/Station/Inventory/_belt/Cell4"));
 
             EngineHost.Tap("HUD/Station/Inventory/_belt/Cell4");
-            Assert.Equal("Spear", _container.Resolve<StackContainer>().Selected().Thing.Uid.Uid);
-            Assert.Null(_container.ResolveId<IStorage>("belt").Cells[0].Thing);
+            Assert.Equal("Spear", Container.Resolve<StackContainer>().Selected().Thing.Uid.Uid);
+            Assert.Null(Container.ResolveId<IStorage>("belt").Cells[0].Thing);
         }
     }
 }

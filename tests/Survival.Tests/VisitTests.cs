@@ -4,30 +4,25 @@ using Acme.Utils;
 using Advertising.Enums;
 using DefaultNamespace;
 using DefaultNamespace.Survival.Islands.View.Windows.View;
-using Survival.Controllers;
 using Survival.GlobalMap;
-using Survival.Islands.ResOnIsland;
 using Survival.Signals;
 using Survival.Views;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using Zenject;
 
 namespace Survival.Tests
 {
-    public class VisitTests : EngineTest
+    public class VisitTests : SceneTest
     {
-        private readonly DiContainer _container;
         private readonly WindowsController _windows;
 
         public VisitTests()
         {
-            _container = StartScene();
-            _windows = _container.Resolve<WindowsController>();
+            _windows = Container.Resolve<WindowsController>();
         }
 
-        private IslandModel Island(int index) => _container.Resolve<GlobalMapData>().Islands[index];
+        private IslandModel Island(int index) => Container.Resolve<GlobalMapData>().Islands[index];
 
         private static void TapIsland(string uid)
         {
@@ -36,21 +31,13 @@ namespace Survival.Tests
             EngineHost.Tap("WorldMap/Island" + uid);
         }
 
-        private static string Shown(string path) => EngineHost.Find(path).GetComponent<Text>().text;
-
         private static string[] Trophies => Enumerable.Range(0, 4).Select(i => EngineHost.Find("HUD/SwimTo/Trophy" + i).GetComponent<Image>().sprite.name).ToArray();
-
-        private int Coins
-        {
-            get => _container.Resolve<PlayerManager>().GetPlayerJson().Dublon;
-            set => _container.Resolve<PlayerManager>().GetPlayerJson().Dublon = value;
-        }
 
         [Fact]
         public void AnIslandWhoseItemsAreMissingListsItsRequirements()
         {
-            _container.Resolve<AddItem>().Fire("Rope", 2);
-            _container.Resolve<AddItem>().Fire("Wood", 4);
+            Container.Resolve<AddItem>().Fire("Rope", 2);
+            Container.Resolve<AddItem>().Fire("Wood", 4);
 
             TapIsland("2.1");
 
@@ -60,7 +47,7 @@ namespace Survival.Tests
             Assert.Equal(new[] { "Rope x2", "Wood x5" },
                 new[] { "Rope", "Wood" }.Select(i => Shown("HUD/Requirements/_cells/" + i)));
             EngineHost.Tap("HUD/Requirements/_ok");
-            _container.Resolve<AddItem>().Fire("Wood", 1);
+            Container.Resolve<AddItem>().Fire("Wood", 1);
             EngineHost.Tap("WorldMap/Island2.1");
             Assert.Equal("A stranded cargo container", Shown("HUD/SwimTo/_description"));
         }
@@ -83,8 +70,8 @@ namespace Survival.Tests
         public void AnIslandWaitIsResetByThreeCoinsOrAVideoBeforeSailing()
         {
             bool sailing = false;
-            _container.Resolve<Swimming>().Listen(swim => sailing |= swim);
-            Island(0).TimerId = _container.Resolve<GameTimer>().StartWithoutSave(100);
+            Container.Resolve<Swimming>().Listen(swim => sailing |= swim);
+            Island(0).TimerId = Container.Resolve<GameTimer>().StartWithoutSave(100);
             Coins = 2;
             TapIsland("1.1");
 
@@ -97,8 +84,8 @@ namespace Survival.Tests
             Assert.Throws<System.ArgumentException>(() => EngineHost.Find("HUD/SwimTo/_wait"));
             EngineHost.Tap("HUD/SwimTo/_close");
 
-            Island(1).TimerId = _container.Resolve<GameTimer>().StartWithoutSave(100);
-            _container.Resolve<AdvertiseShow>().SetForTest(true, Result.Success, false);
+            Island(1).TimerId = Container.Resolve<GameTimer>().StartWithoutSave(100);
+            Container.Resolve<AdvertiseShow>().SetForTest(true, Result.Success, false);
             EngineHost.Tap("WorldMap/Island1.2");
             Assert.True(EngineHost.Find("HUD/SwimTo/_video").activeSelf);
             EngineHost.Tap("HUD/SwimTo/_ok");
@@ -143,7 +130,7 @@ namespace Survival.Tests
             Assert.Equal(0, Coins);
             Assert.Equal(3, EngineHost.Find("HUD/Markers").transform.childCount);
 
-            _container.Resolve<AdvertiseShow>().SetForTest(true, Result.Success, false);
+            Container.Resolve<AdvertiseShow>().SetForTest(true, Result.Success, false);
             Island(1).TimerId = 0;
             TapIsland("1.2");
             EngineHost.Tap("HUD/SwimTo/_ok");

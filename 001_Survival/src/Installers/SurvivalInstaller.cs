@@ -81,8 +81,8 @@ namespace Installers
             Container.BindInstance(Resources.Load<GlobalMapData>("GlobalMap"));
             Container.BindInstance(Resources.Load<IslandRequired>("IslandRequired"));
             Container.BindInstance(Resources.Load<DropContainers>("DropContainers"));
-            Container.BindInstance(new GameSettings());
-            Container.BindInstance(new BoatActivity.Settings());
+            Container.Bind<GameSettings>().AsSingle();
+            Container.Bind<BoatActivity.Settings>().AsSingle();
 
             Container.Bind<UIHudInterface>().FromComponentInHierarchy();
             Container.Bind<NoBoatWindow>().FromComponentInHierarchy();
