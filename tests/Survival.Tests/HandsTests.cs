@@ -1,8 +1,10 @@
+using System.Linq;
 using Containers;
 using Containers.Controllers;
 using Containers.Models;
 using DamageSystem;
 using Statistics;
+using PickAxe = Survival.Activities.PickAxe;
 using Survival.Drawers;
 using Survival.Signals;
 using UnityEngine;
@@ -16,14 +18,14 @@ namespace Survival.Tests
 
         private static string ActivityIcon => EngineHost.Find("HUD/Interface/_activity").GetComponent<Image>().sprite.name;
 
-        private static HitPoints Enemy(float distance)
+        private static HitPoints Enemy(float distance, float hitPoints = 100)
         {
             var enemy = new GameObject("Wolf") { tag = "Enemy", layer = LayerMask.NameToLayer("Enemy") };
             enemy.transform.position = new Vector3(0, 0, distance);
             enemy.AddComponent<SphereCollider>().center = new Vector3(0, 1, 0);
-            HitPoints hitPoints = enemy.AddComponent<HitPoints>();
-            hitPoints.Value = 100;
-            return hitPoints;
+            HitPoints points = enemy.AddComponent<HitPoints>();
+            points.Value = hitPoints;
+            return points;
         }
 
         private void Take(string item)
@@ -75,13 +77,13 @@ namespace Survival.Tests
         [Fact]
         public void TheSpearHitsEnemiesAndCountsOnlyANewSelection()
         {
-            HitPoints wolf = Enemy(3.5f);
+            HitPoints wolf = Enemy(3.5f, 40);
             Take("Spear");
             EngineHost.Wait(1);
 
             EngineHost.Tap("HUD/Interface/_use");
 
-            Assert.InRange(wolf.Value, 70, 80);
+            Assert.InRange(wolf.Value, 10, 20);
             Assert.Equal(4, Container.Resolve<StackContainer>().Selected().Durability);
             Assert.Equal(1, Container.Resolve<StatisticsManager>().Get("player.get.spear"));
             Cell[] belt = Container.ResolveId<IStorage>("belt").Cells;
@@ -89,22 +91,43 @@ namespace Survival.Tests
             Container.Resolve<StackContainer>().Select(3);
             EngineHost.Wait(1);
             Assert.Equal(2, Container.Resolve<StatisticsManager>().Get("player.get.spear"));
+            EngineHost.Tap("HUD/Interface/_use");
+            Assert.True(wolf == null);
         }
 
         [Fact]
         public void SwimmingWinsOverTheToolInHand()
         {
-            HitPoints wolf = Enemy(2);
             Take("PickAxe");
+            var pickAxe = Container.Resolve<PickAxe>();
+            EngineHost.Tap("HUD/Interface/_use");
+            Assert.True(pickAxe.IsUse());
 
             Container.Resolve<Swimming>().Fire(true);
             EngineHost.Step();
+            Assert.False(pickAxe.IsUse());
+            HitPoints wolf = Enemy(2);
+            EngineHost.Wait(1);
             EngineHost.Tap("HUD/Interface/_use");
 
             Assert.Equal(100, wolf.Value);
             Container.Resolve<Swimming>().Fire(false);
             EngineHost.Step();
             Assert.Equal("function_icon_04", ActivityIcon);
+        }
+
+        [Fact]
+        public void NewItemsStackThenFillTheBeltThenTheBackpack()
+        {
+            foreach (string item in new[] { "Wood", "Stone", "Fiber", "Rope", "Copper", "Wood", "Coconut" })
+            {
+                Container.Resolve<AddItem>().Fire(item, 2);
+            }
+
+            Cell[] belt = Container.ResolveId<IStorage>("belt").Cells;
+            Cell backpack = Container.ResolveId<IStorage>("backpack").Cells[0];
+            Assert.Equal(new[] { "Wood x4", "Stone x2", "Fiber x2", "Rope x2", "Copper x2" }, belt.Select(c => c.Thing.Uid + " x" + c.Quantity));
+            Assert.Equal("Coconut", backpack.Thing.Uid.ToString());
         }
 
         private static string[] Lines(string log, string start) =>

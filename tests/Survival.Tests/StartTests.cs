@@ -47,6 +47,9 @@ namespace Survival.Tests
                 Assert.Throws<ArgumentException>(() => EngineHost.Find("HUD/Alert"));
             }
 
+            alert.Fire("Storm");
+            Assert.Equal("STORM", EngineHost.Find("HUD/Alert/_description").GetComponent<Text>().text);
+            container.Resolve<OnBack>().Fire();
             container.Resolve<OnBack>().Fire();
             Assert.Equal(1, windows.OpenWindows());
             Assert.True(EngineHost.Find("HUD/Interface").activeSelf);
