@@ -1,7 +1,10 @@
 using System.Linq;
 using Containers;
+using Containers.Controllers;
+using Containers.Models;
 using Survival.Islands.Data;
 using Survival.Islands.ResOnIsland;
+using Survival.Signals;
 using Survival.Views;
 using UnityEngine;
 using UnityEngine.UI;
@@ -92,6 +95,29 @@ namespace Survival.Tests
             Assert.Throws<System.ArgumentException>(() => EngineHost.Find("HUD/Markers/" + far.GetInstanceID()));
             Hit(near);
             Assert.InRange(Gathered(), 1, 2);
+        }
+
+        [Fact]
+        public void APickaxeSwingMinesTheStoneInFrontAndItsMarkerMinesItWithThePickaxeInHand()
+        {
+            _spawner.Create(_island, Places(new Vector3(0, 0, 12), new Vector3(8, 0, 0)));
+            GameObject stone = Spawned("ResStone");
+            stone.transform.position = new Vector3(0, 0, 1.5f);
+            Container.Resolve<AddItem>().Fire("PickAxe", 1);
+            EngineHost.Step();
+            Cell hand = Container.Resolve<StackContainer>().Selected();
+            int Stones() => Container.ResolveId<IStorage>("belt").Cells.Where(c => c.Thing?.Uid.Uid == "Stone").Sum(c => c.Quantity);
+
+            EngineHost.Tap("HUD/Interface/_use");
+            EngineHost.Wait(1);
+            Assert.InRange(Stones(), 1, 3);
+            Assert.Equal(2, hand.Durability);
+
+            int mined = Stones();
+            Hit(stone);
+            Assert.InRange(Stones() - mined, 1, 3);
+            Assert.Equal(1, hand.Durability);
+            Assert.Equal(1, Markers);
         }
 
         private static GameObject Bush(Vector3 position)

@@ -32,7 +32,8 @@ namespace Survival.Tests
             Assert.Equal("Radar chest", Shown("HUD/Station/Chest/_headerLabel"));
             Assert.Equal(8, Container.Resolve<StationManager>().Current.StorageInput.Cells.Length);
             Assert.True(IsShown("HUD/Station/Inventory/_belt/Cell4"));
-            Assert.True(IsShown("HUD/Station/Inventory/_backpack/Cell19"));
+            Assert.True(IsShown("HUD/Station/Inventory/_backpack/Cell14"));
+            Assert.False(IsShown("HUD/Station/Inventory/_backpack/Cell15"));
             EngineHost.Tap("HUD/Station/_close");
             Assert.False(IsShown("HUD/Station"));
         }
@@ -45,10 +46,11 @@ namespace Survival.Tests
 
             EngineHost.Tap("HUD/Station/Chest/Unlock0");
             Assert.Equal(("000", 9), (Unlocked, Coins));
-            Coins = 10;
+            Coins = 20;
+            EngineHost.Tap("HUD/Station/Chest/Unlock0");
             EngineHost.Tap("HUD/Station/Chest/Unlock0");
             EngineHost.Wait(0.5f);
-            Assert.Equal(("100", 0), (Unlocked, Coins));
+            Assert.Equal(("100", 10), (Unlocked, Coins));
             Assert.False(IsShown("HUD/Station/Chest/Unlock0"));
 
             var ads = Container.Resolve<AdvertiseShow>();
@@ -90,6 +92,9 @@ namespace Survival.Tests
             EngineHost.Tap("HUD/Station/Inventory/_belt/Cell1");
             EngineHost.Tap("HUD/Station/Inventory/_belt/Cell2");
             Assert.Equal(new[] { "remove" }, Offered());
+            EngineHost.Tap("HUD/Station/_close");
+            OpenRadar();
+            Assert.Empty(Offered());
         }
 
         [Fact]

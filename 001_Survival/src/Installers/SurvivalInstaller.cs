@@ -103,7 +103,7 @@ namespace Installers
             Container.Bind<UIDragItem>().FromComponentInHierarchy();
 
             Container.Bind<IStorage>().WithId("belt").FromInstance(new Storage(5));
-            Container.Bind<IStorage>().WithId("backpack").FromInstance(new Storage(20));
+            Container.Bind<IStorage>().WithId("backpack").FromInstance(new Storage(15));
             Container.Bind<StackContainer>().AsSingle().NonLazy();
             Container.Bind<IDataService>().To<FileDataService>().AsSingle();
             Container.Bind<LocalizationManager>().AsSingle();

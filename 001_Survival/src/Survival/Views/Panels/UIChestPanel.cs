@@ -118,10 +118,12 @@ namespace Survival.Views.Panels
         }
 
         /// <summary>
-        /// Hides the unlock button of a cell; unless instant, it fades out first.
+        /// Hides the unlock button of a cell, which stops answering taps at once; unless instant, it fades out
+        /// first.
         /// </summary>
         public void Deactivate(int index, bool instant)
         {
+            _buttons[index].Unlisten();
             if (instant)
             {
                 _buttons[index].gameObject.Deactivate();

@@ -52,6 +52,8 @@ namespace Survival.Windows.Panels
             _selection.Register(_belt);
             _selection.Register(_inventory);
             _view.Listen(OnBelt, OnInventory, _selection.OnDrag);
+
+            _selection.Refresh();
         }
 
         public void Unlisten()
