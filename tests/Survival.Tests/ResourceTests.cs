@@ -68,9 +68,9 @@ namespace Survival.Tests
 
             GameObject stone = Spawned("ResStone");
             _spawner.Destroy();
+            Assert.True(tree == null && stone == null);
             Object.Destroy(Object.FindObjectOfType<EnvironmentModel>().gameObject);
             Assert.Equal(0, Markers);
-            Assert.True(stone == null);
             _spawner.Create(_island, Places(places));
             Assert.Equal(treePlace, Spawned("ResTree").transform.position);
             Assert.Equal(1, Markers);
@@ -78,9 +78,10 @@ namespace Survival.Tests
         }
 
         [Fact]
-        public void AToolResourceNeedsTheToolInHandAndSceneObjectsNearbyBecomeGatherable()
+        public void AToolResourceNeedsTheToolInHandAndSceneObjectsNearbyBecomeGatherableAfterOneWithoutARow()
         {
             _spawner.Create(_island, Places(new Vector3(0, 0, 12), new Vector3(0, 0, 6)));
+            Bush(new Vector3(-20, 0, 0), ResType.Oil);
             GameObject near = Bush(new Vector3(20, 0, 0));
             GameObject far = Bush(new Vector3(50, 0, 0));
             GameObject covered = Bush(Spawned("ResStone").transform.position + new Vector3(1, 0, 0));
@@ -120,12 +121,12 @@ namespace Survival.Tests
             Assert.Equal(1, Markers);
         }
 
-        private static GameObject Bush(Vector3 position)
+        private static GameObject Bush(Vector3 position, ResType type = ResType.Bush)
         {
             var bush = new GameObject("Bush") { layer = LayerMask.NameToLayer("ResOnIslandExisting") };
             bush.transform.position = position;
             bush.AddComponent<SphereCollider>();
-            bush.AddComponent<ResOnIslandComponentMarker>().Type = ResType.Bush;
+            bush.AddComponent<ResOnIslandComponentMarker>().Type = type;
             return bush;
         }
     }

@@ -31,7 +31,7 @@ namespace Survival.Tests
         }
 
         [Fact]
-        public void DrainsEveryDelayThenDamagesEveryDelayDamageAtZero()
+        public void DrainsEveryDelayThenDamagesEveryDelayDamageAtZeroAndStandsStillWhilePaused()
         {
             var status = new Status(Settings(true));
             var damage = new List<(string, int, float)>();
@@ -42,6 +42,10 @@ namespace Survival.Tests
             Assert.Equal(8, status.Value);
             Run(status, 2);
             Assert.Equal(3, status.Value);
+            status.OnPause(true);
+            Run(status, 30);
+            Assert.Equal(3, status.Value);
+            status.OnPause(false);
             Run(status, 10);
             Assert.Equal(0, status.Value);
             Run(status, 1);

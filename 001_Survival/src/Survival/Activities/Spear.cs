@@ -15,7 +15,7 @@ using Statistics.Signals;
 namespace Survival.Activities
 {
     /// <summary>
-    /// The spear action, which only hits enemies. Its stats are cached per selected cell.
+    /// The spear action, which only hits enemies. Its stats are cached per selected cell and spear.
     /// </summary>
     public class Spear : Weapon, IActivityLerp
     {
@@ -73,9 +73,9 @@ namespace Survival.Activities
             if(!actual) return false;
             _arms.Draw(_selected.Thing.Uid, _selected.Thing.Use);
 
-            // The same cell as last time skips the reload, so the statistic fires only when the
-            // selection changes.
-            if (_alreadySelected == _selected) return true;
+            // The same spear in the same cell as last time skips the reload, so the statistic fires
+            // only when the selection changes.
+            if (_alreadySelected == _selected && _model.Uid == _selected.Thing.Uid.Uid) return true;
             _alreadySelected = _selected;
             // Counts how often a spear was picked, not how often it was used.
             _statisticsAdd.Fire("player.get.spear", 1);

@@ -73,6 +73,7 @@ namespace Survival.Controllers
         private System.Action _stepDone;
         private IObserver<float> _worldTime;
         private IObserver<float> _totalPlayerTime;
+        private bool _isGameOver;
 
         public SaveGameManager(ContainersFactory containers, Builder builder, IDataService dataService,
             Constructions constructions, StartIngridients startIngredients, StatisticsAdd statisticsAdd,
@@ -116,8 +117,7 @@ namespace Survival.Controllers
             _scoreItemsForGameOver = scoreItemsForGameOver;
             _healthRegenerationSettings = healthRegenerationSettings;
 
-            // This is a static event, and Dispose never unsubscribes from it. The handler stays
-            // attached after the level unloads.
+            // This is a static event, so Dispose unsubscribes from it when the level unloads.
             Installers.SurvivalInstaller.OnQuit += SurvivalInstallerOnOnQuit;
 
             _worldTime = _observerManager.GetObserver<float>("WorldTime");
@@ -142,6 +142,7 @@ namespace Survival.Controllers
             Save();
             _unLoadLevel.Unlisten(Dispose);
             _pause.Unlisten(OnPause);
+            Installers.SurvivalInstaller.OnQuit -= SurvivalInstallerOnOnQuit;
         }
 
         private void SurvivalInstallerOnOnQuit()
@@ -156,6 +157,8 @@ namespace Survival.Controllers
 
         public void Save()
         {
+            // After a game over nothing was loaded, so nothing is written over the saved data.
+            if (_isGameOver) return;
             // Saving the builder comes first and runs in every scene. The player fields below are
             // only filled when the Game scene has a Movement object.
             _builder.Save();
@@ -237,7 +240,8 @@ namespace Survival.Controllers
                     {
                         case RespawnType.None:
                             // Dead with no respawn choice means the run is over. Returning here
-                            // skips SetTime and leaves vitals unloaded.
+                            // skips SetTime and leaves vitals unloaded, so saving stops.
+                            _isGameOver = true;
                             _levelManager.LoadScene("GameOver");
                             return;
                         default:
@@ -317,6 +321,8 @@ namespace Survival.Controllers
             _analytics.SendDeathEvent(_playerJson.Death, type);
 
             var respawn = _statusesSettings.GetRespawn(type);
+            _playerStatus.Health.Maximum = _levels.Levels[_playerJson.Level].HitPoints;
+            _playerStatus.Health.Regenerate = _healthRegenerationSettings.GetAmountRegeneration();
             int health = (int) (respawn.Health * _playerStatus.Health.Maximum);
             _playerStatus.Health.SetValue(health);
             _playerStatus.Hunger.SetValue(respawn.Hunger);
@@ -325,9 +331,10 @@ namespace Survival.Controllers
             _playerStatus.Thirst.Timer = 0;
             _playerStatus.Thirst.TimerAdv = _playerStatus.Thirst.Period;
             _playerStatus.Hunger.TimerAdv = _playerStatus.Hunger.Period;
-            // The death flag is cleared before Save at the end, so the next launch resumes
-            // normally.
+            // The death flag and the respawn choice are cleared before Save at the end, so the next
+            // launch resumes normally.
             _playerJson.IsDie = false;
+            _playerJson.RespawnType = RespawnType.None;
             _builder.Load();
             _regionQuestLine.Load();
             _interactable.Load();
@@ -372,8 +379,8 @@ namespace Survival.Controllers
             CellContainer belt = _containers.Cell(new Settings() {Uid = "Belt", Size = 5});
             CellContainer backpack = _containers.Cell(new Settings() {Uid = "Backpack", Size = 15});
 
-            // Items go into the backpack from the first empty cell onward. If no cell is empty
-            // this stays 0, and the puts overwrite from cell 0.
+            // Items go into the backpack's empty cells from the first one onward. Once none is
+            // left, the rest are not put.
             int emptyPass = 0;
             for (var i = 0; i < backpack.Storage.Cells.Length; i++)
             {
@@ -387,9 +394,8 @@ namespace Survival.Controllers
 
             foreach (var ingredient in _startIngredients.Backpack)
             {
-                // Later cells are assumed to be free as well, and emptyPass is not range-checked
-                // against the 15 cells.
-                backpack.Put(emptyPass++, ingredient.Thing, ingredient.Amount);
+                if (NextEmpty(backpack, ref emptyPass))
+                    backpack.Put(emptyPass++, ingredient.Thing, ingredient.Amount);
             }
 
             for (var index = 0; index < _startIngredients.Belt.Length; index++)
@@ -412,12 +418,21 @@ namespace Survival.Controllers
                 foreach (var item in data.SavedItems)
                 {
                     // Items on this list are dropped instead of restored.
-                    if (UnnecessaryThing(item.Thing.Uid) == false)
+                    if (UnnecessaryThing(item.Thing.Uid) == false && NextEmpty(backpack, ref emptyPass))
                         backpack.Put(emptyPass++, new ThingType(item.Thing.Uid), item.Amount);
                 }
             }
 
             _playerJson.Dublon = data.Dublon;
+        }
+
+        /// <summary>
+        /// Moves index on to the first empty backpack cell at or after it. False when none is left.
+        /// </summary>
+        private static bool NextEmpty(CellContainer backpack, ref int index)
+        {
+            while (index < backpack.Storage.Cells.Length && backpack.Storage.Cells[index].Thing != null) index++;
+            return index < backpack.Storage.Cells.Length;
         }
 
         private bool UnnecessaryThing(string uid)
@@ -439,7 +454,7 @@ namespace Survival.Controllers
         {
             // Each save adds 15 to the game-time statistic, the threshold and not the real elapsed
             // time. A long stall still counts as 15.
-            if (Time.realtimeSinceStartup - _previous > 15)
+            if (!_isGameOver && Time.realtimeSinceStartup - _previous > 15)
             {
                 _statisticsAdd.Fire("player.gameTime", 15);
                 Save();

@@ -75,10 +75,11 @@ namespace Survival.Models
 
         /// <summary>
         /// Above zero, the value drops by Decreasing every Delay seconds. At zero, Damage is
-        /// reported at most once every DelayDamage seconds.
+        /// reported at most once every DelayDamage seconds. Nothing changes while paused.
         /// </summary>
         public void Update()
         {
+            if (_isPause) return;
             if (Value > 0)
             {
                 Timer += Time.deltaTime;

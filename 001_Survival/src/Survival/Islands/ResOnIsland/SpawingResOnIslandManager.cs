@@ -231,7 +231,7 @@ namespace Survival.Islands.ResOnIsland
             _markersForExisting = new Marker[resObjectsOnIslandExisting.Count];
             _clicksForExisting = new int[resObjectsOnIslandExisting.Count];
             _remainingResForExisting = new int[resObjectsOnIslandExisting.Count];
-            _resObjectsOnIslandExisting = new List<GameObject>();
+            _resObjectsOnIslandExisting = new List<GameObject>(new GameObject[resObjectsOnIslandExisting.Count]);
             //Удаление объектов, которые на том месте, где логикой установки травок на остров над камнями или деревьями
             resObjectsOnIslandExisting = DeleteOverlayWithRes(resObjectsOnIslandExisting);
 
@@ -244,9 +244,8 @@ namespace Survival.Islands.ResOnIsland
                     continue;
                 }
 
-                // Skipped objects still take up index i in the arrays but are not added to
-                // _resObjectsOnIslandExisting. After a skip, marker indices and list indices no
-                // longer line up.
+                // Skipped objects keep a null entry at index i, so marker indices and list indices
+                // stay aligned.
                 var resType = _existingResources.Find(x => x.Type == objType.Type);
                 if (resType == null)
                 {
@@ -257,7 +256,7 @@ namespace Survival.Islands.ResOnIsland
                 // Moving the object to the ResOnIsland layer lets later overlap checks and hits
                 // treat it like a spawned resource.
                 resObjectsOnIslandExisting[i].gameObject.layer = LayerMask.NameToLayer("ResOnIsland");
-                _resObjectsOnIslandExisting.Add(resObjectsOnIslandExisting[i].gameObject);
+                _resObjectsOnIslandExisting[i] = resObjectsOnIslandExisting[i].gameObject;
                 _remainingResForExisting[i] = resType.SummaryResForTake;
                 CreateResExistingMarker(resObjectsOnIslandExisting[i].gameObject, i, objType.Type);
             }
@@ -332,6 +331,7 @@ namespace Survival.Islands.ResOnIsland
             else
             {
                 OpenExistingMarker(index, type);
+                _isAnimation = true;
             }
         }
 
@@ -473,6 +473,7 @@ namespace Survival.Islands.ResOnIsland
             else
             {
                 OpenMarker(index);
+                _isAnimation = true;
             }
         }
 
@@ -500,12 +501,13 @@ namespace Survival.Islands.ResOnIsland
 
         /// <summary>
         /// A direct pickaxe hit clears _isAnimation, so ToolsAnimation does not play the use
-        /// animation a second time. The flag is reset after the next successful use.
+        /// animation a second time. The flag is set again once a hit within reach is handled, or
+        /// after the next successful use when the player walks up first.
         /// </summary>
         public void PressOnObject(GameObject obj)
         {
             _isAnimation = false;
-            // Destroyed or exhausted entries are null, so they are skipped.
+            // Destroyed entries, and scene objects that were skipped, are null and are passed over.
             var index = _resObjectsOnIsland.FindIndex(x => x != null && x.GetInstanceID() == obj.GetInstanceID());
             if (index != -1)
             {
@@ -518,7 +520,10 @@ namespace Survival.Islands.ResOnIsland
             {
                 var type = _resObjectsOnIslandExisting[index].GetComponent<ResOnIslandComponentMarker>();
                 PressOnExistingMarker(index, type.Type);
+                return;
             }
+
+            _isAnimation = true;
         }
 
         private void DisableObject(int index)
@@ -532,9 +537,8 @@ namespace Survival.Islands.ResOnIsland
                 comp.Act();
             }
 
-            // The entry is nulled instead of removed so that indices stay aligned with _resources,
-            // _markers and the saved arrays. Destroy then skips it.
-            _resObjectsOnIsland[index] = null;
+            // The object stays in the list, so indices stay aligned with _resources, _markers and
+            // the saved arrays, and Destroy removes it with the others.
             _markers[index] = null;
         }
 
