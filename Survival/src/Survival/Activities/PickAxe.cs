@@ -131,9 +131,8 @@ namespace Survival.Activities
 
         private void Hit()
         {
-            var pos = PickResOnIsland();
             // Mining takes the whole hit, so the same swing never also damages an enemy.
-            if (pos) return;
+            if (PickResOnIsland()) return;
             UseWeapon();
         }
 

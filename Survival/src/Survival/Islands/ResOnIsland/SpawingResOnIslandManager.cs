@@ -120,7 +120,7 @@ namespace Survival.Islands.ResOnIsland
             }
 
             _resObjectsOnIsland = new List<GameObject>();
-            var monsterOnIslandsLength = places.GetMaxResOnIslandPlaces();
+            var placesLength = places.GetMaxResOnIslandPlaces();
 
             _islandIndex = island.Index.GetUid();
             LoadRes();
@@ -130,14 +130,14 @@ namespace Survival.Islands.ResOnIsland
 
             // Resources beyond the number of places are dropped. _markers keeps the full resource
             // count, so the extra entries stay null.
-            if (resLength > monsterOnIslandsLength)
+            if (resLength > placesLength)
             {
                 Debug.LogError($"На острове {_islandIndex} не хватает мест для спауна ресурсов");
-                resLength = monsterOnIslandsLength;
+                resLength = placesLength;
             }
 
             _clicks = new int[resLength];
-            var usedPlaceIdexes = new bool[monsterOnIslandsLength];
+            var usedPlaceIdexes = new bool[placesLength];
 
 
             var placeIndex = 0;
@@ -155,7 +155,7 @@ namespace Survival.Islands.ResOnIsland
                     // If the random pick is taken, the first free place is used instead. With all
                     // places used it keeps the taken one. Saved places are not checked against
                     // usedPlaceIdexes.
-                    randomPlace = Random.Range(0, monsterOnIslandsLength);
+                    randomPlace = Random.Range(0, placesLength);
                     if (usedPlaceIdexes[randomPlace])
                     {
                         for (var index = 0; index < usedPlaceIdexes.Length; index++)
@@ -346,16 +346,16 @@ namespace Survival.Islands.ResOnIsland
             }
 
             Debug.Log("Click on" + index);
-            var resum = _existingResources.Find(x => x.Type == type);
-            if (ToolsAnimation(resum.Tools))
+            var res = _existingResources.Find(x => x.Type == type);
+            if (ToolsAnimation(res.Tools))
             {
                 _clicksForExisting[index]++;
                 // Every HitsForTake successful hits yield one random item. The object is exhausted
                 // after SummaryResForTake yields.
-                if (_clicksForExisting[index] >= resum.HitsForTake)
+                if (_clicksForExisting[index] >= res.HitsForTake)
                 {
                     _clicksForExisting[index] = 0;
-                    var randRes = resum.GetRandomRes();
+                    var randRes = res.GetRandomRes();
                     _addItem.Fire(randRes.Item, randRes.Quantity);
                     _remainingResForExisting[index]--;
                     if (_remainingResForExisting[index] <= 0)
@@ -568,20 +568,20 @@ namespace Survival.Islands.ResOnIsland
                 return true;
             }
 
-            foreach (var a in _activities)
+            foreach (var activity in _activities)
             {
-                if (a.GetType().ToString().Contains(tools))
+                if (activity.GetType().ToString().Contains(tools))
                 {
-                    if (!(a is IUseActivity a1))
+                    if (!(activity is IUseActivity useActivity))
                     {
                         continue;
                     }
 
-                    if (a1.IsHand())
+                    if (useActivity.IsHand())
                     {
                         if (_isAnimation)
                         {
-                            a1.Use();
+                            useActivity.Use();
                         }
 
                         _stackContainer.Selected().UseItem(1);

@@ -21,8 +21,8 @@ namespace DefaultNamespace.Survival.Islands.View
         private Animator _animator;
         private Action _action;
         private Image _image;
-        private float _isStart;
-        private float _isEnd;
+        private float _actionTime;
+        private float _endTime;
         private bool _showOnStart;
 
         private void Start()
@@ -45,10 +45,10 @@ namespace DefaultNamespace.Survival.Islands.View
             transform.SetAsLastSibling();
             _action = action;
             // Real time is used so the fade still finishes when the game time scale is changed.
-            _isStart = Time.realtimeSinceStartup + _timeToCreateBoat;
+            _actionTime = Time.realtimeSinceStartup + _timeToCreateBoat;
             if (onStart)
             {
-                _isEnd = Time.realtimeSinceStartup + _timeToEnd;
+                _endTime = Time.realtimeSinceStartup + _timeToEnd;
             }
 
             _showOnStart = onStart;
@@ -66,22 +66,22 @@ namespace DefaultNamespace.Survival.Islands.View
         {
             // Zero marks the timer as idle; it is reset after firing so the action runs once per
             // call.
-            if (_isStart != 0 && _isStart < Time.realtimeSinceStartup)
+            if (_actionTime != 0 && _actionTime < Time.realtimeSinceStartup)
             {
-                _isStart = 0;
+                _actionTime = 0;
                 if (!_showOnStart)
                 {
                     // Without start mode the overlay hides as soon as the action fires; in start
-                    // mode it stays until _isEnd.
+                    // mode it stays until _endTime.
                     gameObject.SetActive(false);    
                 }
                 EndAction();
                 return;
             }
 
-            if (_isEnd != 0 && _isEnd < Time.realtimeSinceStartup)
+            if (_endTime != 0 && _endTime < Time.realtimeSinceStartup)
             {
-                _isEnd = 0;
+                _endTime = 0;
                 gameObject.SetActive(false);
                 _swimWindow.gameObject.SetActive(true);
             }

@@ -13,7 +13,7 @@ namespace Survival.GlobalMap.MapView.Other
 
         private ClickableCloud[] _clouds;
         
-        private Action<int> _onIslandClick;
+        private Action<int> _onClick;
         private MeshRenderer[] _text;
 
 
@@ -51,7 +51,7 @@ namespace Survival.GlobalMap.MapView.Other
                 cloud.Listen(OnCloudClick);
             }
             
-            _onIslandClick = onClick;
+            _onClick = onClick;
             
             ShowText(true);
         }
@@ -81,7 +81,7 @@ namespace Survival.GlobalMap.MapView.Other
 
         private void OnCloudClick()
         {
-            _onIslandClick?.Invoke(RegiounUid);
+            _onClick?.Invoke(RegiounUid);
         }
 
         public void Unlisten()
@@ -103,7 +103,7 @@ namespace Survival.GlobalMap.MapView.Other
                 cloud.Unlisten();
             }
             
-            _onIslandClick = null;
+            _onClick = null;
         }
     }
 }
