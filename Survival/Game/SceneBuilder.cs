@@ -95,8 +95,7 @@ namespace Game
             Make("Radar", null, true, typeof(UIStationComponent)).GetComponent<UIStationComponent>().Station = "Radar";
             WorldMap(Resources.Load<GlobalMapData>("GlobalMap"));
 
-            GameObject context = Make("Context", null, true, typeof(SurvivalInstaller));
-            return context.AddComponent<SceneContext>();
+            return Make("Context", null, true, typeof(SurvivalInstaller)).AddComponent<SceneContext>();
         }
 
         /// <summary>
@@ -117,7 +116,7 @@ namespace Game
                 Make("Hint", region, true, typeof(MeshRenderer));
                 return region.GetComponent<MapCloud>();
             }).ToArray());
-            EngineHost.Set(view, "_islands", map.Islands.Select(i => Icon(world, "Island" + i.Index.GetUid(), i.MapPosition)).ToArray());
+            EngineHost.Set(view, "_islands", map.Islands.Select(island => Icon(world, "Island" + island.Index.GetUid(), island.MapPosition)).ToArray());
             EngineHost.Set(view, "_anchors", map.Anchors.Select((a, i) => Icon(world, "Anchor" + i, a.MapPosition)).ToArray());
             Transform firstLocation = Make("FirstLocation", world, true).transform;
             firstLocation.localPosition = new Vector3(10, 5, 0);

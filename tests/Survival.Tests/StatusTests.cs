@@ -34,7 +34,7 @@ namespace Survival.Tests
         public void DrainsEveryDelayThenDamagesEveryDelayDamageAtZeroAndStandsStillWhilePaused()
         {
             var status = new Status(Settings(true));
-            var damage = new List<(string, int, float)>();
+            var damage = new List<(string Uid, int Amount, float At)>();
             status.Listen((uid, amount) => damage.Add((uid, amount, Time.time)));
             status.SetValue(8);
 
@@ -51,9 +51,9 @@ namespace Survival.Tests
             Run(status, 1);
             Run(status, 25);
 
-            Assert.Equal(new[] { "Hunger", "Hunger" }, damage.ConvertAll(d => d.Item1));
-            Assert.All(damage, d => Assert.Equal(7, d.Item2));
-            Assert.InRange(damage[1].Item3 - damage[0].Item3, 2f, 2.2f);
+            Assert.Equal(new[] { "Hunger", "Hunger" }, damage.ConvertAll(d => d.Uid));
+            Assert.All(damage, d => Assert.Equal(7, d.Amount));
+            Assert.InRange(damage[1].At - damage[0].At, 2f, 2.2f);
         }
 
         [Fact]
